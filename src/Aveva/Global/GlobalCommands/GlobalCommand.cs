@@ -7,7 +7,6 @@ namespace Aveva.Global.GlobalCommands
     using Aveva.ApplicationFramework.Presentation;
     using Aveva.Core.Utilities.ModuleInfo;
     using AVEVA.Global.AddIn.UI.View;
-    using AVEVA.Global.AddIn.UI.ViewModel;
     using Aveva.Core.Database;
     using AVEVA.SharedServices.Notifications.MessageHandler;
     using AVEVA.SharedServices.Notifications.Contracts.DataContracts;
@@ -86,6 +85,7 @@ namespace Aveva.Global.GlobalCommands
                 try
                 {
                     ShareClaimList shareSelectClaimreation = new ShareClaimList();
+                    shareSelectClaimreation.ShowDialog();
                 }
                 catch (Exception ex)
                 {
