@@ -84,8 +84,8 @@ namespace Aveva.Global.GlobalCommands
             {
                 try
                 {
-                    ShareClaimList shareSelectClaimreation = new ShareClaimList();
-                    shareSelectClaimreation.ShowDialog();
+                    ShareClaimList shareClaimList = new ShareClaimList();
+                    shareClaimList.ShowDialog();
                 }
                 catch (Exception ex)
                 {
