@@ -36,7 +36,7 @@ namespace Aveva.Global.GlobalCommands
         /// <summary>
         /// Notification publisher.
         /// </summary>
-        private MessageLogPublisher notificationSubscriber = null;
+        private MessageLogPublisher notificationPublisher = null;
 
         /// <summary>
         ///  flag to store module type
@@ -211,7 +211,7 @@ namespace Aveva.Global.GlobalCommands
                                     {
                                         // The publisher is fetched inside the thread, so any delay
                                         // in getting it stays off the caller's thread.
-                                        notificationSubscriber = MessageLogPublisher.GetInstance();
+                                        notificationPublisher = MessageLogPublisher.GetInstance();
                                         try
                                         {
                                             // Each identifier keeps its empty default when the
@@ -243,7 +243,7 @@ namespace Aveva.Global.GlobalCommands
                                             // A null TopicList goes to the service as it is. No
                                             // topic filter is set here.
                                             subscriptionDataContract.TopicList = null;
-                                            notificationSubscriber.RegisterforNotifications(subscriptionDataContract);
+                                            notificationPublisher.RegisterforNotifications(subscriptionDataContract);
                                             // SubscriptionID is set only after registration
                                             // returns. If registration throws, SubscriptionID
                                             // keeps its earlier value.
