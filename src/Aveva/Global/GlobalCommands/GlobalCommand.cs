@@ -195,7 +195,6 @@ namespace Aveva.Global.GlobalCommands
                             string moduleID = string.Empty;
                             string userID = string.Empty;
 
-                            ThreadStart threadStart = null;
                             ModuleManager manager = new ModuleManager();
                             // The subscription needs both a current project and a current module.
                             // Without them, Load registers the command and does nothing more.
@@ -207,7 +206,7 @@ namespace Aveva.Global.GlobalCommands
                                 {
                                     // The subscription runs on its own thread so that loading the
                                     // add-in does not wait on the notification service.
-                                    if (threadStart == null) threadStart = delegate
+                                    ThreadStart threadStart = delegate
                                     {
                                         // The publisher is fetched inside the thread, so any delay
                                         // in getting it stays off the caller's thread.
