@@ -274,7 +274,7 @@ namespace Aveva.Global.GlobalCommands
         /// Method to throw any Exception
         /// </summary>
         /// <param name="message">Message to be displayed.</param>
-        /// <param name="source">Funcion origin.</param>
+        /// <param name="source">Function origin.</param>
         /// <returns>Exception</returns>
         private Exception ThrowException(string message, string source)
         {
