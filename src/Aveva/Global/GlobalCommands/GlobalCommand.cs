@@ -250,9 +250,10 @@ namespace Aveva.Global.GlobalCommands
                                         }
                                         catch (Exception ex)
                                         {
-                                            // Failures on the background thread end up here
-                                            // instead of escaping the thread.
-                                            ManagedException managedException = new ManagedException(ex, "Subscription-Data load", 1);
+                                            // Failures on the background thread go to the
+                                            // host's exception management instead of escaping
+                                            // the thread.
+                                            new ManagedException(ex, "Subscription-Data load", 1);
                                         }
                                     };
                                     Thread thread = new Thread(threadStart);
